@@ -1,0 +1,25 @@
+using System.IO;
+using UnityEngine;
+
+public static class DataBaseWork
+{
+    static string FilePath()
+    {
+        return Path.Combine(Application.persistentDataPath, "data.json");
+    }
+
+    public static void SaveDate(DataBaseClass dataBase)
+    {
+        Directory.CreateDirectory(Application.persistentDataPath);
+        File.WriteAllText(FilePath(), JsonUtility.ToJson(dataBase));
+    }
+
+    public static DataBaseClass GetDate()
+    {
+        if (!File.Exists(FilePath()))
+        {
+            return null;
+        }
+        return JsonUtility.FromJson<DataBaseClass>(File.ReadAllText(FilePath()));
+    }
+}
