@@ -32,7 +32,7 @@ public static class Shell
         o.GetComponent<Button>().onClick.Invoke();
     }
 
-    /// <summary>One typed command: what a button, a key or the keyboard would do.</summary>
+    /// <summary>One typed command: what a button (a GameManager method, or OBJECT.SetActive), a key or the keyboard would do.</summary>
     public static void Run(GameManager gm, string line)
     {
         var words = line.Trim().Split(' ', 2);
@@ -43,9 +43,11 @@ public static class Shell
             {
                 case "call":
                     var parts = arg.Split(' ', 2);
-                    var method = typeof(GameManager).GetMethods().First(m => m.Name == parts[0] && m.GetParameters().Length == parts.Length - 1);
+                    var names = parts[0].Split('.');
+                    object target = names.Length > 1 ? Host.All().First(o => o.name == names[0]) : gm;
+                    var method = target.GetType().GetMethods().First(m => m.Name == names[^1] && m.GetParameters().Length == parts.Length - 1);
                     var parameters = method.GetParameters().Select((p, i) => Convert.ChangeType(parts[i + 1], p.ParameterType)).ToArray();
-                    var result = method.Invoke(gm, parameters);
+                    var result = method.Invoke(target, parameters);
                     if (result is System.Collections.IEnumerator routine)
                         gm.StartCoroutine(routine);
                     break;

@@ -282,7 +282,13 @@ public class GameManager : MonoBehaviour {
 
     public void SetAchivka(int id)
     {
-
+        Social.ReportProgress(achivemas[id], 100.0f, (bool success) =>
+        {
+            if (success)
+            {
+                print("Достижение открыто " + achivemas[id]);
+            }
+        });
   }
 
 #endregion
@@ -1452,11 +1458,11 @@ public class GameManager : MonoBehaviour {
         {
 
             dataBase = DataBaseWork.GetDate();
-            for (int i = 0; i < dataBase.data.Count - 1; i++)
+            for (int i = 0; i < dataBase.data.Count; i++)
             {
                 if (dataBase.data[i].win == true)
                 {
-                    for (int z = 0; z < questions.Length - 1; z++)
+                    for (int z = 0; z < questions.Length; z++)
                     {
                         if (questions[z].ImageFile.Contains(dataBase.data[i].level))
                         {
@@ -1580,6 +1586,7 @@ public class GameManager : MonoBehaviour {
         {
             questions[z] = new QuestionList();
             questions[z].Question = (string)n[(z)]["string1"];
+            questions[z].Insta = "vopros";
             questions[z].ImageFile = (string)n[(z)]["image1"];
             questions[z].win = false;
 
