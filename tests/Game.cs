@@ -34,7 +34,7 @@ public class Game
 
     public void Restart()
     {
-        Run("quit");
+        Run("call AppQuit");
         Host.Reset(dir);
         Start();
     }
@@ -69,7 +69,7 @@ public class Game
         Run("call StartGame");
         for (int i = 0; i < gm.questions.Length; i++)
         {
-            Spell(gm.completeWord);
+            Spell(gm.completeWord.Substring(Array.IndexOf(gm.enterCharacters, '0')));
             Run("call NewLevel2");
         }
     }
