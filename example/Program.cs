@@ -66,16 +66,16 @@ public static class Shell
         }
     }
 
-    static string Color(Color c)
+    static string Tint(Color c)
     {
-        return c.Equals(UnityEngine.Color.white) ? "" : string.Format(" (color {0},{1},{2},{3})", (int)Math.Round(c.r * 255), (int)Math.Round(c.g * 255), (int)Math.Round(c.b * 255), (int)Math.Round(c.a * 255));
+        return c.Equals(Color.white) ? "" : string.Format(" (color {0},{1},{2},{3})", (int)Math.Round(c.r * 255), (int)Math.Round(c.g * 255), (int)Math.Round(c.b * 255), (int)Math.Round(c.a * 255));
     }
 
     static string Tiles(Transform parent, bool keys)
     {
         var tiles = Enumerable.Range(0, parent.childCount).Select(i => parent.GetChild(i).gameObject).ToList();
         var text = string.Join(" ", tiles.Select((t, i) => (keys ? i + ":" : "") + (t.GetComponent<bukva>().textbukv.text is var s && s.Length > 0 ? s : "_")));
-        return text + (tiles.Any(t => t.GetComponent<Image>().color.Equals(UnityEngine.Color.red)) ? " (red)" : "");
+        return text + (tiles.Any(t => t.GetComponent<Image>().color.Equals(Color.red)) ? " (red)" : "");
     }
 
     /// <summary>Each active object that shows something, in tree order.</summary>
@@ -99,7 +99,7 @@ public static class Shell
             else if (text != null && text.text?.Length > 0)
                 screen.Append(indent + o.name + ": " + text.text.Replace("\n", " | ") + "\n");
             else if (image != null)
-                screen.Append(indent + o.name + (image.sprite != null ? " [" + image.sprite.name + "]" : "") + Color(image.color) + "\n");
+                screen.Append(indent + o.name + (image.sprite != null ? " [" + image.sprite.name + "]" : "") + Tint(image.color) + "\n");
             else if (animator != null && animator.state != null)
                 screen.Append(indent + o.name + ": plays " + animator.state + " (speed " + animator.speed + ")\n");
         }

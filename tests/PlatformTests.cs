@@ -29,6 +29,7 @@ public class PlatformTests
         Assert.Equal(140, game.Money);
         game.Run("call GoogleVideoReklama 0");
         Assert.Equal(170, game.Money);
+        Assert.Contains("rewarded video shown", game.Run("call Video_Monets"));
     }
 
     [Fact]

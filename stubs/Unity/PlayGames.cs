@@ -17,11 +17,8 @@ namespace UnityEngine
 {
     public class LocalUser
     {
-        public bool authenticated;
-
         public void Authenticate(Action<bool> callback)
         {
-            authenticated = true;
             Console.WriteLine("Play Games: signed in");
             callback(true);
         }
@@ -29,7 +26,7 @@ namespace UnityEngine
 
     public static class Social
     {
-        public static LocalUser localUser = new LocalUser();
+        public static readonly LocalUser localUser = new LocalUser();
 
         public static void ShowAchievementsUI()
         {

@@ -26,7 +26,7 @@ namespace UnityEngine
         internal static float time;
         internal static KeyCode? pressed, keyDown;
         public static bool quit;
-        public const float Step = 0.05f;
+        const float Step = 0.05f;
 
         public static void Reset(string persistentDataPath)
         {
@@ -35,10 +35,9 @@ namespace UnityEngine
             Application.persistentDataPath = persistentDataPath;
             PlayerPrefs.Load();
             GoogleMobileAds.Api.RewardBasedVideoAd.instance = null;
-            Social.localUser = new LocalUser();
         }
 
-        public static void NextFrame(Action action)
+        internal static void NextFrame(Action action)
         {
             nextFrame.Add(action);
         }
