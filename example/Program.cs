@@ -47,9 +47,7 @@ public static class Shell
                     object target = names.Length > 1 ? Host.All().First(o => o.name == names[0]) : gm;
                     var method = target.GetType().GetMethods().First(m => m.Name == names[^1] && m.GetParameters().Length == parts.Length - 1);
                     var parameters = method.GetParameters().Select((p, i) => Convert.ChangeType(parts[i + 1], p.ParameterType)).ToArray();
-                    var result = method.Invoke(target, parameters);
-                    if (result is System.Collections.IEnumerator routine)
-                        gm.StartCoroutine(routine);
+                    method.Invoke(target, parameters);
                     break;
                 case "key": Click(gm.KlavaChars[int.Parse(arg)]); break;
                 case "slot": Click(gm.DisplayBukva[int.Parse(arg)]); break;

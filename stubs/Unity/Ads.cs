@@ -17,7 +17,6 @@ namespace GoogleMobileAds.Api
 
     public class Reward : EventArgs
     {
-        public string Type;
         public double Amount;
     }
 
@@ -75,7 +74,7 @@ namespace GoogleMobileAds.Api
                 return;
             loaded = false;
             Console.WriteLine("Ads: rewarded video shown");
-            OnAdRewarded?.Invoke(this, new Reward { Type = "coins", Amount = 1 });
+            OnAdRewarded?.Invoke(this, new Reward { Amount = 1 });
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }

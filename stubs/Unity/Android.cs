@@ -12,7 +12,7 @@ namespace UnityEngine
         public Dictionary<string, object> extras = new Dictionary<string, object>();
         public AndroidJavaObject target;
 
-        public AndroidJavaObject(string className, params object[] args)
+        public AndroidJavaObject(string className)
         {
             this.className = className;
         }

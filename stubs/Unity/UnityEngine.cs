@@ -163,11 +163,6 @@ namespace UnityEngine
             g.destroyed = true;
             Host.toDestroy.Add(g);
         }
-
-        public override string ToString()
-        {
-            return name;
-        }
     }
 
     public class GameObject : Object
