@@ -32,7 +32,7 @@ public class SpellTests
         Assert.Equal('_', game.Slots[0]);
         Assert.True(game.Key(first) >= 0);
         Assert.All(game.gm.DisplayBukva, d => Assert.Equal(Color.white, d.GetComponent<Image>().color));
-        game.Run("slot 0", "key " + game.Key('Л'));
+        game.Run("key " + game.Key('Л'));
         Assert.Equal('Л', game.Slots[0]);
     }
 
