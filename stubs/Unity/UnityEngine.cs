@@ -65,11 +65,9 @@ namespace UnityEngine
             return All().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>().ToList());
         }
 
-        internal static void Call(object target, string method, params object[] args)
+        internal static void Call(object target, string method)
         {
-            var m = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (m != null && m.GetParameters().Length == args.Length)
-                m.Invoke(target, args);
+            target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(target, null);
         }
 
         public static void Frame()
