@@ -96,10 +96,15 @@ public class GameManager : MonoBehaviour {
 
 
 
+        rewardBasedVideo.OnAdRewarded -= HandleRewardBasedVideoRewarded;
         rewardBasedVideo.OnAdRewarded += HandleRewardBasedVideoRewarded;
+        rewardBasedVideo.OnAdClosed -= HandleRewardBasedVideoClosed;
         rewardBasedVideo.OnAdClosed += HandleRewardBasedVideoClosed;
+        rewardBasedVideo.OnAdLoaded -= HandleRewardBasedVideoLoaded;
         rewardBasedVideo.OnAdLoaded += HandleRewardBasedVideoLoaded;
+        rewardBasedVideo.OnAdLeavingApplication -= HandleRewardBasedVideoLeftApplication;
         rewardBasedVideo.OnAdLeavingApplication += HandleRewardBasedVideoLeftApplication;
+        rewardBasedVideo.OnAdFailedToLoad -= HandleRewardBasedVideoFailedToLoad;
         rewardBasedVideo.OnAdFailedToLoad += HandleRewardBasedVideoFailedToLoad;
 
     }
@@ -192,6 +197,10 @@ public class GameManager : MonoBehaviour {
 
 
             print("создание баннера=" + sban_big);
+            if (BigBanner != null)
+            {
+                BigBanner.Destroy();
+            }
 
 
             BigBanner = new InterstitialAd(sban_big);
@@ -229,6 +238,10 @@ public class GameManager : MonoBehaviour {
     {
 
         print("создание баннера=" + sban_min);
+        if (NewBanner != null)
+        {
+            NewBanner.Destroy();
+        }
         NewBanner = new BannerView(sban_min, AdSize.Banner, AdPosition.Top);
 
         AdRequest request = new AdRequest.Builder().Build();
@@ -329,14 +342,14 @@ public class GameManager : MonoBehaviour {
     {
         RandomizeAzbuka(azbuka);
 
-        klava = new char[14];
+        klava = new char[Math.Max(14, completeWord.Length)];
 
         for (int i = 0; i < klava.Length; i++)
         {
             klava[i] = '0';
         }
 
-        int index = 0;
+        int index = UnityEngine.Random.Range(0, klava.Length);
         azbuka2.Clear();
         for (int i = 0; i < azbuka.Length; i++)
         {
@@ -346,7 +359,7 @@ public class GameManager : MonoBehaviour {
 
         for (int i = 0; i < completeWord.Length; i++)
         {
-            while (klava[index] != '0') index = UnityEngine.Random.Range(0, 14);
+            while (klava[index] != '0') index = UnityEngine.Random.Range(0, klava.Length);
 
             if (klava[index] == '0')
             {
@@ -357,10 +370,10 @@ public class GameManager : MonoBehaviour {
         }
 
 
-        for (int i = 0; i < 14 - completeWord.Length; i++)
+        for (int i = 0; i < klava.Length - completeWord.Length; i++)
         {
 
-            while (klava[index] != '0') index = UnityEngine.Random.Range(0, 14);
+            while (klava[index] != '0') index = UnityEngine.Random.Range(0, klava.Length);
 
             if (klava[index] == '0')
             {
@@ -551,7 +564,7 @@ public class GameManager : MonoBehaviour {
             Destroy(toDestroy[i]);
         }
 
-        GameObject test = new GameObject();
+        GameObject test;
 
         Canvas theCanvas = GameObject.Find("Canvas").GetComponent<Canvas>();
         for (int i = 0; i < questions.Length; i++)
@@ -1159,8 +1172,14 @@ public class GameManager : MonoBehaviour {
 
     public void Video_Monets()
     {
-        RewardBasedVideoAd rewardBasedVideo = RewardBasedVideoAd.Instance;
+        CoinOld = money;
+        TypeVideo = 0;
+        rewardBasedVideo = RewardBasedVideoAd.Instance;
         AdRequest request = new AdRequest.Builder().Build();
+        rewardBasedVideo.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+        rewardBasedVideo.OnAdRewarded += HandleRewardBasedVideoRewarded;
+        rewardBasedVideo.OnAdLoaded -= HandleRewardBasedVideoLoaded;
+        rewardBasedVideo.OnAdLoaded += HandleRewardBasedVideoLoaded;
         rewardBasedVideo.LoadAd(request, "YOUR_REWARDED_COINS_AD_UNIT_ID");
 
         if (rewardBasedVideo.IsLoaded())
@@ -1454,6 +1473,7 @@ public class GameManager : MonoBehaviour {
     public void LoadData()
     {
         print("загружаем");
+        record = 0;
         if (DataBaseWork.GetDate() != null)
         {
 
@@ -1911,6 +1931,7 @@ public class GameManager : MonoBehaviour {
 
         // Encode the image using PNG
         var dataToSave = screenTexture.EncodeToPNG();
+        Destroy(screenTexture);
 
         // Save in persistent data folder (temp storage)
         var destination = System.IO.Path.Combine(Application.persistentDataPath, System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");

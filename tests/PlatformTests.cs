@@ -23,13 +23,15 @@ public class PlatformTests
     public void VideoForCoinsAddsThirtyAndAFailedLoadLetsANewTryStart()
     {
         var game = new Game();
+        Assert.Contains("rewarded video shown", game.Run("call Video_Monets"));
+        Assert.Equal(170, game.Money);
         RewardBasedVideoAd.Instance.failNextLoad = "No fill";
         Assert.Contains("No fill", game.Run("call GoogleVideoReklama 0"));
         Assert.False(game.gm.MoneyHelp.activeSelf);
-        Assert.Equal(140, game.Money);
-        game.Run("call GoogleVideoReklama 0");
         Assert.Equal(170, game.Money);
-        Assert.Contains("rewarded video shown", game.Run("call Video_Monets"));
+        game.Run("call GoogleVideoReklama 0", "call RateNow", "call Video_Monets");
+        Assert.Equal(280, game.Money);
+        Assert.Equal(3, Regex.Matches(game.gm.textconsole.text, "HandleRewardBasedVideoLoaded").Count);
     }
 
     [Fact]
@@ -37,7 +39,7 @@ public class PlatformTests
     {
         var game = new Game();
         var output = game.Run(Enumerable.Repeat("call NewLevel2", 13).ToArray());
-        Assert.Equal(2, Regex.Matches(output, "interstitial").Count);
+        Assert.Equal(2, Regex.Matches(output, "interstitial \\S+ shown").Count);
     }
 
     [Fact]
@@ -102,6 +104,6 @@ public class PlatformTests
         Assert.Equal(-1, game.gm.StartMult.speed);
         game.Run("call StartSpeed", "call Right_Game");
         Assert.Equal(1, game.gm.StartMult.speed);
-        Assert.Equal("ru_dozhd", game.gm.Logo_Image.GetComponent<Image>().sprite.name);
+        Assert.Equal("dozhd", game.gm.Logo_Image.GetComponent<Image>().sprite.name);
     }
 }

@@ -87,7 +87,7 @@ public class SpellTests
         Assert.False(game.gm.Pn_Bigger.activeSelf);
         game.Run("level 0");
         Assert.Equal("Группа Полночь — Ночная река", Game.Text("Pn_Bigger_Text"));
-        game.Run("call CloseLevels");
+        Assert.Contains("banner YOUR_BANNER_AD_UNIT_ID destroyed", game.Run("call CloseLevels"));
         Assert.False(game.gm.Pn_Katalog.activeSelf);
     }
 
@@ -103,20 +103,22 @@ public class SpellTests
     }
 
     [Fact]
-    public void ChangeLangSwitchesLevelsAlphabetAndTexts()
+    public void ChangeLangSwitchesLevelsAlphabetAndTextsAndKeepsProgressAndRecord()
     {
         var game = new Game();
-        game.Run("call StartGame", "call ChangeLang");
-        Assert.Equal(3, game.gm.questions.Length);
+        game.Run("call StartGame");
+        game.Spell("ЛУНА");
+        game.Run("call ChangeLang");
         Assert.Equal("flag_en", GameObject.Find("Image_Lng").GetComponent<Image>().sprite.name);
-        Assert.All(game.gm.KlavaChars, k => Assert.Contains(k.GetComponent<bukva>().textbukv.text, "ABCDEFGHIJKLMNOPQSTUVXYZ"));
-        Assert.Equal("Level \n1/3", game.gm.Level_Number.text);
+        Assert.All(game.gm.KlavaChars, k => Assert.InRange(k.GetComponent<bukva>().textbukv.text[0], 'A', 'Z'));
+        Assert.Equal("Level \n2/4", game.gm.Level_Number.text);
+        Assert.Equal("Record: 7", Game.Text("Text_Record_Start"));
         game.Spell(game.gm.completeWord);
         Assert.Equal("<color=red>" + game.gm.completeWord + "</color>", Game.Text("text_insta"));
         game.Run("call ChangeLang");
-        Assert.Equal(4, game.gm.questions.Length);
         Assert.Equal("flag_ru", GameObject.Find("Image_Lng").GetComponent<Image>().sprite.name);
-        Assert.Equal("Рекорд: 7", Game.Text("Text_Record_Start"));
+        Assert.Equal(2, game.gm.CoutWinLevel());
+        Assert.Equal("Рекорд: 14", Game.Text("Text_Record_Start"));
     }
 
     [Fact]

@@ -99,6 +99,11 @@ namespace GoogleMobileAds.Api
         {
             Console.WriteLine("Ads: interstitial " + adUnitId + " shown");
         }
+
+        public void Destroy()
+        {
+            Console.WriteLine("Ads: interstitial " + adUnitId + " destroyed");
+        }
     }
 
     public class BannerView
@@ -122,6 +127,11 @@ namespace GoogleMobileAds.Api
         public void Hide()
         {
             Console.WriteLine("Ads: banner " + adUnitId + " hidden");
+        }
+
+        public void Destroy()
+        {
+            Console.WriteLine("Ads: banner " + adUnitId + " destroyed");
         }
     }
 }

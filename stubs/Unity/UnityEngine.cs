@@ -157,9 +157,11 @@ namespace UnityEngine
 
         public static void Destroy(Object obj)
         {
-            var g = obj as GameObject;
-            g.destroyed = true;
-            Host.toDestroy.Add(g);
+            if (obj is GameObject g)
+            {
+                g.destroyed = true;
+                Host.toDestroy.Add(g);
+            }
         }
     }
 
