@@ -8,13 +8,13 @@ public static class DataBaseWork
         return Path.Combine(Application.persistentDataPath, "data.json");
     }
 
-    public static void SaveDate(DataBaseClass dataBase)
+    public static void SaveData(DataBaseClass dataBase)
     {
         Directory.CreateDirectory(Application.persistentDataPath);
         File.WriteAllText(FilePath(), JsonUtility.ToJson(dataBase));
     }
 
-    public static DataBaseClass GetDate()
+    public static DataBaseClass GetData()
     {
         if (!File.Exists(FilePath()))
         {

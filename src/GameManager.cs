@@ -505,8 +505,8 @@ public class GameManager : MonoBehaviour {
         if (lng == 1)
         {
             GameObject.Find("Text_Record_Start").GetComponent<Text>().text = "Рекорд: "+record.ToString()+ "\n <color=red> " +
-                CoutWinLevel().ToString()+" из "+ questions.Length.ToString()+" уровней (" +
-                (100*CoutWinLevel()/questions.Length).ToString()+"%)</color>";
+                CountWinLevel().ToString()+" из "+ questions.Length.ToString()+" уровней (" +
+                (100*CountWinLevel()/questions.Length).ToString()+"%)</color>";
 
 
         }
@@ -544,13 +544,13 @@ public class GameManager : MonoBehaviour {
 
     }
 
-    public void GetBigger(int ij)
+    public void GetBigger(int index)
     {
-        Pn_Bigger_Image.GetComponent<Image>().sprite=  Resources.Load<Sprite>("Sprites/" + questions[(ij)].ImageFile);
-        Pn_Bigger_Text.GetComponent<Text>().text = questions[(ij)].Avtor;
+        Pn_Bigger_Image.GetComponent<Image>().sprite=  Resources.Load<Sprite>("Sprites/" + questions[index].ImageFile);
+        Pn_Bigger_Text.GetComponent<Text>().text = questions[index].Avtor;
         Pn_Bigger.SetActive(true);
     }
-    public void GetBigger2(int ij)
+    public void GetBigger2(int index)
     {
 
     }
@@ -812,7 +812,7 @@ public class GameManager : MonoBehaviour {
 
     
 
-    public int CoutWinLevel()
+    public int CountWinLevel()
     {
         int r = 0;
         for (int i = 0; i < questions.Length; i++)
@@ -823,7 +823,7 @@ public class GameManager : MonoBehaviour {
         return r;
     }
 
-    #region MyRegion
+    #region Start game
 
     public void StartGame()
     {
@@ -1035,9 +1035,9 @@ public class GameManager : MonoBehaviour {
                 CountBustBukva = 0;
                 text_insta2.GetComponent<Text>().text = questions[(level)].Avtor;
 
-                if (lng == 1) { Level_Number.text = "Уровень \n" + (CoutWinLevel() + 1).ToString() + "/" + (questions.Length).ToString(); }
+                if (lng == 1) { Level_Number.text = "Уровень \n" + (CountWinLevel() + 1).ToString() + "/" + (questions.Length).ToString(); }
 
-                if (lng == 0) { Level_Number.text = "Level \n" + (CoutWinLevel() + 1).ToString() + "/" + (questions.Length).ToString(); }
+                if (lng == 0) { Level_Number.text = "Level \n" + (CountWinLevel() + 1).ToString() + "/" + (questions.Length).ToString(); }
 
                 CloseAllKvad();
 
@@ -1168,7 +1168,7 @@ public class GameManager : MonoBehaviour {
         }
 
     }
-    #region void
+    #region Video monets
 
     public void Video_Monets()
     {
@@ -1323,7 +1323,7 @@ public class GameManager : MonoBehaviour {
             {
 
 
-                GameObject.Find("Text_Record_Start").GetComponent<Text>().text = "Рекорд: " + record.ToString()+"\n "+ CoutWinLevel().ToString() + " из " + questions.Length.ToString() + " уровней (" + (100 * CoutWinLevel() / questions.Length).ToString() + "%)";
+                GameObject.Find("Text_Record_Start").GetComponent<Text>().text = "Рекорд: " + record.ToString()+"\n "+ CountWinLevel().ToString() + " из " + questions.Length.ToString() + " уровней (" + (100 * CountWinLevel() / questions.Length).ToString() + "%)";
             }
         }
         else
@@ -1465,7 +1465,7 @@ public class GameManager : MonoBehaviour {
 
             dataBase.data.Add(data);
 
-            DataBaseWork.SaveDate(dataBase);
+            DataBaseWork.SaveData(dataBase);
         }
 
     }
@@ -1474,10 +1474,10 @@ public class GameManager : MonoBehaviour {
     {
         print("загружаем");
         record = 0;
-        if (DataBaseWork.GetDate() != null)
+        if (DataBaseWork.GetData() != null)
         {
 
-            dataBase = DataBaseWork.GetDate();
+            dataBase = DataBaseWork.GetData();
             for (int i = 0; i < dataBase.data.Count; i++)
             {
                 if (dataBase.data[i].win == true)
@@ -1519,7 +1519,7 @@ public class GameManager : MonoBehaviour {
                ((ch >= 0x0061) && (ch <= 0x007A));
     }
 
-    static bool IsLatin2(char ch)
+    static bool IsCyrillic(char ch)
     {
         return ((ch >= 0x0410) && (ch <= 0x042F)) ||
                ((ch >= 0x0430) && (ch <= 0x044F));
@@ -1567,33 +1567,33 @@ public class GameManager : MonoBehaviour {
         var n = SimpleJSON.JSON.Parse(s);
         questions = new QuestionList[n.Count];
 
-        string bb;
+        string word;
         
 
-        bool b = false;
+        bool bad_char = false;
         int count_bad = 0;
 
         int count_summ_bad = 0;
         for (int i = 0; i < n.Count; i++)
         {
 
-            bb = (string)n[i]["string1"];
-            if (bb.Length > 14)
+            word = (string)n[i]["string1"];
+            if (word.Length > 14)
             {
-                print("!!! длинное слов - " + bb);
+                print("!!! длинное слов - " + word);
                 count_bad++;
             }
             
-                b = false;
-                for (int k = 0; k < bb.Length; k++)
+                bad_char = false;
+                for (int k = 0; k < word.Length; k++)
                 {
-                if (IsLatin(bb[k]) || Char.IsDigit(bb[k]))
-                { b = true; }
+                if (IsLatin(word[k]) || Char.IsDigit(word[k]))
+                { bad_char = true; }
                     
                 }
-                if (b == true)
+                if (bad_char == true)
                 {
-                    print("### зарубежные символы - " + bb);
+                    print("### зарубежные символы - " + word);
                 count_summ_bad++;
                 }
             }
@@ -1623,19 +1623,19 @@ public class GameManager : MonoBehaviour {
         for (int n = questions.Length - 1; n > 0;n--)
         {
             int k = random.Next(n);
-            QuestionList grm = questions[n];
+            QuestionList tmp = questions[n];
             questions[n] = questions[k];
-            questions[k] = grm;
+            questions[k] = tmp;
         }
     }
 
     #region Звуки
-    public void PlaySnd(int n, float spith)
+    public void PlaySnd(int n, float pitch)
     {
         audio_src.clip = MySound[n].SoundFile;
         audio_src.Play();
 
-        audio_src.pitch = spith;
+        audio_src.pitch = pitch;
         audio_src.Play();
     }
 

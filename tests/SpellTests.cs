@@ -68,7 +68,7 @@ public class SpellTests
         game.Run("call StartGame");
         Assert.False(game.gm.Pn_Win.activeSelf);
         Assert.Equal(0, game.gm.record);
-        Assert.Equal(0, game.gm.CoutWinLevel());
+        Assert.Equal(0, game.gm.CountWinLevel());
         Assert.Equal("Рекорд: 0, рекорд игры: 28", Game.Text("Text_Record_Start"));
     }
 
@@ -117,7 +117,7 @@ public class SpellTests
         Assert.Equal("<color=red>" + game.gm.completeWord + "</color>", Game.Text("text_insta"));
         game.Run("call ChangeLang");
         Assert.Equal("flag_ru", GameObject.Find("Image_Lng").GetComponent<Image>().sprite.name);
-        Assert.Equal(2, game.gm.CoutWinLevel());
+        Assert.Equal(2, game.gm.CountWinLevel());
         Assert.Equal("Рекорд: 14", Game.Text("Text_Record_Start"));
     }
 
@@ -127,7 +127,7 @@ public class SpellTests
         var game = new Game();
         game.SolveAll();
         game.Restart();
-        Assert.Equal(4, game.gm.CoutWinLevel());
+        Assert.Equal(4, game.gm.CountWinLevel());
         Assert.Equal(28, game.gm.record);
     }
 
