@@ -378,7 +378,7 @@ public class GameManager : MonoBehaviour {
             if (klava[index] == '0')
             {
 
-                klava[index] = azbuka2[(UnityEngine.Random.Range(0, azbuka2.Count))];
+                klava[index] = azbuka2[UnityEngine.Random.Range(0, azbuka2.Count)];
                 azbuka2.Remove(klava[index]);
             }
 
@@ -401,7 +401,7 @@ public class GameManager : MonoBehaviour {
         for (int i = 0; i < words.Length; i++)
         {
 
-            test = Instantiate(PrefDisplay, new Vector3(0, 0, 0), Quaternion.identity, Display_roditel) as GameObject;
+            test = Instantiate(PrefDisplay, new Vector3(0, 0, 0), Quaternion.identity, Display_roditel);
             test.GetComponent<bukva>().textbukv_display = words[i];
             test.GetComponent<bukva>().index_bukva = -1;
 
@@ -419,7 +419,7 @@ public class GameManager : MonoBehaviour {
         for (int i = 0; i < words.Length; i++)
         {
 
-            test = Instantiate(PrefKlava, new Vector3(0, 0, 0), Quaternion.identity, Klava_roditel) as GameObject;
+            test = Instantiate(PrefKlava, new Vector3(0, 0, 0), Quaternion.identity, Klava_roditel);
 
             test.GetComponent<bukva>().textbukv.text = words[i].ToString();
             test.GetComponent<Image>().color = Color.white;
@@ -468,7 +468,7 @@ public class GameManager : MonoBehaviour {
 
             yield return new WaitForSeconds(0.012f);
         }
-        Level_Image.GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites/" + questions[(level)].ImageFile);
+        Level_Image.GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites/" + questions[level].ImageFile);
         int rad = 0;
         int v = UnityEngine.Random.Range(1, 5);
         if (v==1)
@@ -573,24 +573,24 @@ public class GameManager : MonoBehaviour {
 
 
 
-            if (questions[(i)].win)
+            if (questions[i].win)
             {
 
-                test = Instantiate(PrefCat_Level, new Vector3(0, 0, 0), Quaternion.identity, katalog_roditel.transform) as GameObject;
+                test = Instantiate(PrefCat_Level, new Vector3(0, 0, 0), Quaternion.identity, katalog_roditel.transform);
 
-                test.transform.GetChild(0).gameObject.GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites/"+ questions[(i)].ImageFile);
+                test.transform.GetChild(0).gameObject.GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites/"+ questions[i].ImageFile);
                 
                 int local_i=i;
                 test.transform.GetChild(0).GetComponent<Button>().onClick.AddListener(() => GetBigger(local_i));
-                test.transform.GetChild(1).GetComponent<Text>().text = questions[(local_i)].Points.ToString();
+                test.transform.GetChild(1).GetComponent<Text>().text = questions[local_i].Points.ToString();
                 test.transform.GetChild(2).GetComponent<Text>().text = (local_i + 1).ToString();
 
             }
             else
             {
-                test = Instantiate(PrefCat_Level, new Vector3(0, 0, 0), Quaternion.identity, katalog_roditel.transform) as GameObject;
+                test = Instantiate(PrefCat_Level, new Vector3(0, 0, 0), Quaternion.identity, katalog_roditel.transform);
 
-                test.transform.GetChild(0).gameObject.GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites/" + questions[(i)].ImageFile);
+                test.transform.GetChild(0).gameObject.GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites/" + questions[i].ImageFile);
                 test.transform.GetChild(0).gameObject.GetComponent<Image>().color = new Color32(255,255,255,154);
                 test.transform.gameObject.GetComponent<Image>().color = new Color32(255, 255, 255, 255);
 
@@ -612,13 +612,13 @@ public class GameManager : MonoBehaviour {
     public void BustLevel()
     {
 
-        if(questions[(level)].win==false)
+        if(questions[level].win==false)
         {
             OpenAllKvad();
             PlaySnd(4, 1f);
             AR_Neverno.GetComponent<Animator>().enabled = true;
             AR_Neverno.GetComponent<Animator>().Play("pravilno", -1, 0);
-            questions[(level)].win = true;
+            questions[level].win = true;
             Pn_Moneta.SetActive(false);
             AR_NewLevel.GetComponent<Animator>().speed = 1;
             AR_NewLevel.GetComponent<Animator>().enabled = true;
@@ -639,7 +639,7 @@ public class GameManager : MonoBehaviour {
             { GameObject.Find("Text_Molodec").GetComponent<Text>().text = "Слабо без подсказки?)  ";
             }
             text_insta.SetActive(true);
-            text_insta.GetComponent<Text>().text = questions[(level)].Insta.Replace("vopros", "<color=red>"+questions[(level)].Question+"</color>");
+            text_insta.GetComponent<Text>().text = questions[level].Insta.Replace("vopros", "<color=red>"+questions[level].Question+"</color>");
         }
     }
 
@@ -748,7 +748,7 @@ public class GameManager : MonoBehaviour {
     public void BustBukva()
     {
 
-        if (questions[(level)].win == false)
+        if (questions[level].win == false)
         {
             if (money > 3)
             {
@@ -817,7 +817,7 @@ public class GameManager : MonoBehaviour {
         int r = 0;
         for (int i = 0; i < questions.Length; i++)
         {
-            if (questions[(i)].win == true) r = r + 1;
+            if (questions[i].win == true) r = r + 1;
         }
 
         return r;
@@ -903,8 +903,8 @@ public class GameManager : MonoBehaviour {
 
 
 
-        completeWord = questions[(level)].Question.ToUpper();
-        Level_Text.text = questions[(level)].Question.ToUpper();
+        completeWord = questions[level].Question.ToUpper();
+        Level_Text.text = questions[level].Question.ToUpper();
 
         completeCharacters = new char[completeWord.Length];
         completeCharacters = completeWord.ToCharArray();
@@ -959,7 +959,7 @@ public class GameManager : MonoBehaviour {
             for (int i = 0; i < questions.Length; i++)
             {
 
-                if (questions[(i)].win == true)
+                if (questions[i].win == true)
                 {
 
                     kolvo++;
@@ -1010,7 +1010,7 @@ public class GameManager : MonoBehaviour {
 
                     for (int i = 0; i < questions.Length; i++)
                     {
-                        if (questions[(z)].win == false)
+                        if (questions[z].win == false)
                         {
                             level = z;
                             break;
@@ -1029,15 +1029,15 @@ public class GameManager : MonoBehaviour {
 
 
                     }
-                print("Текущий левел " + questions[(level)].Question);
+                print("Текущий левел " + questions[level].Question);
 
                 
                 CountBustBukva = 0;
-                text_insta2.GetComponent<Text>().text = questions[(level)].Avtor;
+                text_insta2.GetComponent<Text>().text = questions[level].Avtor;
 
-                if (lng == 1) { Level_Number.text = "Уровень \n" + (CountWinLevel() + 1).ToString() + "/" + (questions.Length).ToString(); }
+                if (lng == 1) { Level_Number.text = "Уровень \n" + (CountWinLevel() + 1).ToString() + "/" + questions.Length.ToString(); }
 
-                if (lng == 0) { Level_Number.text = "Level \n" + (CountWinLevel() + 1).ToString() + "/" + (questions.Length).ToString(); }
+                if (lng == 0) { Level_Number.text = "Level \n" + (CountWinLevel() + 1).ToString() + "/" + questions.Length.ToString(); }
 
                 CloseAllKvad();
 
@@ -1051,8 +1051,8 @@ public class GameManager : MonoBehaviour {
                     Destroy(Klava_roditel.GetChild(i).gameObject);
                 }
 
-                completeWord = questions[(level)].Question.ToUpper();
-                Level_Text.text = questions[(level)].Question.ToUpper();
+                completeWord = questions[level].Question.ToUpper();
+                Level_Text.text = questions[level].Question.ToUpper();
 
 
 
@@ -1207,7 +1207,7 @@ public class GameManager : MonoBehaviour {
         q_id++;
 
 
-        Logo_Image.GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites/" + questions[(q_id)].ImageFile);
+        Logo_Image.GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites/" + questions[q_id].ImageFile);
 
         PlaySnd(7, 1f);
 
@@ -1280,7 +1280,7 @@ public class GameManager : MonoBehaviour {
         print("++++++++++");
 
         user_id = PlayerPrefs.GetString("user_id");
-        print("Старый " + user_id.ToString());
+        print("Старый " + user_id);
         if (user_id.Length == 0)
         {
             user_id = Guid.NewGuid().ToString();
@@ -1458,10 +1458,10 @@ public class GameManager : MonoBehaviour {
         for (int i = 0; i < questions.Length; i++)
         {
             DataBaseClass.DataBase data = new DataBaseClass.DataBase();
-            data.win = questions[(i)].win;
-            data.level = questions[(i)].ImageFile;
+            data.win = questions[i].win;
+            data.level = questions[i].ImageFile;
 
-            data.points = questions[(i)].Points;
+            data.points = questions[i].Points;
 
             dataBase.data.Add(data);
 
@@ -1546,11 +1546,11 @@ public class GameManager : MonoBehaviour {
         for (int z = 0; z < n.Count; z++)
         {
             questions[z] = new QuestionList();
-            questions[z].Question = (string)n[(z)]["string2"];
+            questions[z].Question = n[z]["string2"];
 
-            questions[z].Insta = (string)n[z]["string1"];
-            questions[z].Avtor = (string)n[z]["string4"];
-            questions[z].ImageFile = (string)n[(z)]["image1"];
+            questions[z].Insta = n[z]["string1"];
+            questions[z].Avtor = n[z]["string4"];
+            questions[z].ImageFile = n[z]["image1"];
 
         }
         print("Кол-во уровней RUS" + questions.Length.ToString());
@@ -1577,7 +1577,7 @@ public class GameManager : MonoBehaviour {
         for (int i = 0; i < n.Count; i++)
         {
 
-            word = (string)n[i]["string1"];
+            word = n[i]["string1"];
             if (word.Length > 14)
             {
                 print("!!! длинное слов - " + word);
@@ -1605,9 +1605,9 @@ public class GameManager : MonoBehaviour {
         for (int z = 0; z < n.Count; z++)
         {
             questions[z] = new QuestionList();
-            questions[z].Question = (string)n[(z)]["string1"];
+            questions[z].Question = n[z]["string1"];
             questions[z].Insta = "vopros";
-            questions[z].ImageFile = (string)n[(z)]["image1"];
+            questions[z].ImageFile = n[z]["image1"];
             questions[z].win = false;
 
         }
@@ -1747,10 +1747,10 @@ public class GameManager : MonoBehaviour {
 
                 rn = UnityEngine.Random.Range(0, words.Length);
                 print("выбрали игру № " + rn.ToString());
-                print(words[rn].ToString());
-                sitenewgame = words[rn].ToString();
+                print(words[rn]);
+                sitenewgame = words[rn];
                 url = "http://games.example/reklama" + rn.ToString() + ".png";
-                print("закачиваем " + url.ToString());
+                print("закачиваем " + url);
                 WWW www2 = new WWW(url);
 
                     Texture2D tex = new Texture2D(4, 4, TextureFormat.DXT1, false);
@@ -1992,7 +1992,7 @@ public class GameManager : MonoBehaviour {
                 print(www2.text);
                 print("Добавлен рекорд успешно!");
 
-                if (words[6].ToString()=="1")
+                if (words[6]=="1")
 
                 {
                    Php_Record.text = "ПОБИЛИ РЕКОРД ГОДА: " + records.ToString() + " \n  Вы в рейтинге сегодня №" + words[1] + "\n Макс. рекорд сегодня: " + words[2] + "\n Вы в рейтинге за год №" + words[3] + "\n Макс. рекорд в игре: " + words[4] + "";
@@ -2000,7 +2000,7 @@ public class GameManager : MonoBehaviour {
                     PlaySnd(8, 1);
                     Panel_Record.GetComponent<Image>().color = new Color32(217, 0, 0, 165);
                 }
-                else if (words[5].ToString() == "1")
+                else if (words[5] == "1")
                 {
                     PlaySnd(8, 1);
                     Php_Record.text = "ПОБИЛИ РЕКОРД ДНЯ: " + records.ToString() + " \n  Вы в рейтинге сегодня №" + words[1] + "\n Макс. рекорд сегодня: " + words[2] + "\n Вы в рейтинге за год №" + words[3] + "\n Макс. рекорд в игре: " + words[4] + "";
