@@ -38,7 +38,6 @@ public static class Scene
     {
         var gm = Add("GameManager", null).AddComponent<GameManager>();
         var canvas = Add("Canvas", null);
-        canvas.AddComponent<Canvas>();
         AddText("Text_Record_Start", canvas);
         gm.buttonSprites = new[] { new Sprite { name = "sound_off" }, new Sprite { name = "sound_on" } };
         gm.buttonSprites2 = new[] { new Sprite { name = "flag_en" }, new Sprite { name = "flag_ru" } };

@@ -72,7 +72,7 @@ public class GameManager : MonoBehaviour {
 #region Video
 
 
-    GoogleMobileAds.Api.RewardBasedVideoAd rewardBasedVideo;
+    RewardBasedVideoAd rewardBasedVideo;
 
     int TypeVideo;
 
@@ -131,7 +131,6 @@ public class GameManager : MonoBehaviour {
 
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)
     {
-        var amount = args.Amount;
         if (TypeVideo==1)
         {
             loading = false;
@@ -226,7 +225,7 @@ public class GameManager : MonoBehaviour {
 
 
     }
-    public void OnBigBannerLoaded(object sender, System.EventArgs args)
+    public void OnBigBannerLoaded(object sender, EventArgs args)
     {
         BigBanner.Show();
     }
@@ -405,7 +404,7 @@ public class GameManager : MonoBehaviour {
             test.GetComponent<bukva>().textbukv_display = words[i];
             test.GetComponent<bukva>().index_bukva = -1;
 
-            DisplayBukva[i] = test.gameObject;
+            DisplayBukva[i] = test;
 
         }
 
@@ -423,7 +422,7 @@ public class GameManager : MonoBehaviour {
 
             test.GetComponent<bukva>().textbukv.text = words[i].ToString();
             test.GetComponent<Image>().color = Color.white;
-            KlavaChars[i] = test.gameObject;
+            KlavaChars[i] = test;
         }
 
 
@@ -566,7 +565,6 @@ public class GameManager : MonoBehaviour {
 
         GameObject test;
 
-        Canvas theCanvas = GameObject.Find("Canvas").GetComponent<Canvas>();
         for (int i = 0; i < questions.Length; i++)
         {
             
@@ -592,7 +590,7 @@ public class GameManager : MonoBehaviour {
 
                 test.transform.GetChild(0).gameObject.GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites/" + questions[i].ImageFile);
                 test.transform.GetChild(0).gameObject.GetComponent<Image>().color = new Color32(255,255,255,154);
-                test.transform.gameObject.GetComponent<Image>().color = new Color32(255, 255, 255, 255);
+                test.GetComponent<Image>().color = new Color32(255, 255, 255, 255);
 
                 test.transform.GetChild(1).GetComponent<Text>().text = "";
                 int local_i = i;
@@ -616,13 +614,13 @@ public class GameManager : MonoBehaviour {
         {
             OpenAllKvad();
             PlaySnd(4, 1f);
-            AR_Neverno.GetComponent<Animator>().enabled = true;
-            AR_Neverno.GetComponent<Animator>().Play("pravilno", -1, 0);
+            AR_Neverno.enabled = true;
+            AR_Neverno.Play("pravilno", -1, 0);
             questions[level].win = true;
             Pn_Moneta.SetActive(false);
-            AR_NewLevel.GetComponent<Animator>().speed = 1;
-            AR_NewLevel.GetComponent<Animator>().enabled = true;
-            AR_NewLevel.GetComponent<Animator>().Play("newlevel", -1, 0);
+            AR_NewLevel.speed = 1;
+            AR_NewLevel.enabled = true;
+            AR_NewLevel.Play("newlevel", -1, 0);
 
             for (int i = 0; i < completeWord.Length; i++)
             {
@@ -645,7 +643,7 @@ public class GameManager : MonoBehaviour {
 
     public void NoMOney()
     {
-        AR_PnMomey.GetComponent<Animator>().Play("InfoMoney", -1, 0);
+        AR_PnMomey.Play("InfoMoney", -1, 0);
     }
 #endregion
   
@@ -794,7 +792,7 @@ public class GameManager : MonoBehaviour {
             {
                 print("Нет денег!");
                 PlaySnd(9, 1f);
-                AR_PnMomey.GetComponent<Animator>().Play("InfoMoney", -1, 0);
+                AR_PnMomey.Play("InfoMoney", -1, 0);
             }
         }
     }
@@ -906,7 +904,6 @@ public class GameManager : MonoBehaviour {
         completeWord = questions[level].Question.ToUpper();
         Level_Text.text = questions[level].Question.ToUpper();
 
-        completeCharacters = new char[completeWord.Length];
         completeCharacters = completeWord.ToCharArray();
 
 
@@ -926,9 +923,9 @@ public class GameManager : MonoBehaviour {
 
 
 
-        AR_NewLevel.GetComponent<Animator>().enabled = true;
-        AR_NewLevel.GetComponent<Animator>().speed = -1;
-        AR_NewLevel.GetComponent<Animator>().Play("newlevel", -1, 0);
+        AR_NewLevel.enabled = true;
+        AR_NewLevel.speed = -1;
+        AR_NewLevel.Play("newlevel", -1, 0);
         if (Pn_Win.activeSelf == true)
         {
             Pn_Win.SetActive(false);
@@ -1059,7 +1056,6 @@ public class GameManager : MonoBehaviour {
 
 
 
-                completeCharacters = new char[completeWord.Length];
                 completeCharacters = completeWord.ToCharArray();
                 LoadDisplay(completeCharacters);
                 RandomizeKlava();
@@ -1075,12 +1071,12 @@ public class GameManager : MonoBehaviour {
 
 
 
-                AR_NewLevel.GetComponent<Animator>().enabled = true;
-                AR_NewLevel.GetComponent<Animator>().speed = -1;
-                AR_NewLevel.GetComponent<Animator>().Play("newlevel", -1, 0);
-                AR_Neverno.GetComponent<Animator>().enabled = true;
-                AR_Neverno.GetComponent<Animator>().speed = -1;
-                AR_Neverno.GetComponent<Animator>().Play("pravilno", -1, 0);
+                AR_NewLevel.enabled = true;
+                AR_NewLevel.speed = -1;
+                AR_NewLevel.Play("newlevel", -1, 0);
+                AR_Neverno.enabled = true;
+                AR_Neverno.speed = -1;
+                AR_Neverno.Play("pravilno", -1, 0);
 
             }
         }
@@ -1213,14 +1209,14 @@ public class GameManager : MonoBehaviour {
 
     }
 
-    public void saveToPlayerPrefs(System.DateTime time)
+    public void saveToPlayerPrefs(DateTime time)
     {
         PlayerPrefs.SetInt("year", time.Year);
         PlayerPrefs.SetInt("month", time.Month);
         PlayerPrefs.SetInt("day", time.Day);
     }
 
-    public System.DateTime loadFromPlayerPrefs()
+    public DateTime loadFromPlayerPrefs()
     {
         int year = PlayerPrefs.GetInt("year", 2000);
         int month = PlayerPrefs.GetInt("month", 1);
@@ -1229,7 +1225,7 @@ public class GameManager : MonoBehaviour {
         return new DateTime(year, month, day, 0, 0, 0);
     }
 
-    System.DateTime FirstStart;
+    DateTime FirstStart;
     int moneyadd;
     public GameObject bonustext;
     void Start()
@@ -1288,7 +1284,6 @@ public class GameManager : MonoBehaviour {
             reklama_count = -2;
         }
 
-        String s = "";
 
 
         lng = 1;
@@ -1451,7 +1446,6 @@ public class GameManager : MonoBehaviour {
     public void SaveData()
     {
 
-        dataBase = null;
         dataBase = new DataBaseClass();
 
         
@@ -1764,7 +1758,7 @@ public class GameManager : MonoBehaviour {
                     }
                     else
                     {
-                        NewGame.GetComponent<Image>().sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0)); ;
+                        NewGame.GetComponent<Image>().sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
                         Pn_NewGame.SetActive(true);
                         int r = UnityEngine.Random.Range(1, 3);
                         if (r == 1) { ButClose1.SetActive(true); }
@@ -1934,7 +1928,7 @@ public class GameManager : MonoBehaviour {
         Destroy(screenTexture);
 
         // Save in persistent data folder (temp storage)
-        var destination = System.IO.Path.Combine(Application.persistentDataPath, System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
+        var destination = System.IO.Path.Combine(Application.persistentDataPath, DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
         System.IO.File.WriteAllBytes(destination, dataToSave);
 
         // Check if we are the editor because this won't work outside of a built apk

@@ -17,7 +17,6 @@ namespace GoogleMobileAds.Api
 
     public class Reward : EventArgs
     {
-        public double Amount;
     }
 
     public class AdFailedToLoadEventArgs : EventArgs
@@ -74,7 +73,7 @@ namespace GoogleMobileAds.Api
                 return;
             loaded = false;
             Console.WriteLine("Ads: rewarded video shown");
-            OnAdRewarded?.Invoke(this, new Reward { Amount = 1 });
+            OnAdRewarded?.Invoke(this, new Reward());
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }

@@ -353,10 +353,6 @@ namespace UnityEngine
     {
     }
 
-    public class Canvas : Behaviour
-    {
-    }
-
     public class TextAsset : Object
     {
         public string text;
